@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class PlayerMoving : MonoBehaviour {
+    public static PlayerMoving instance;
+
+    void Awake() {
+        instance = this;
+    }
+}
