@@ -52,13 +52,9 @@ public static class Program {
         Transform at = snail.transform;
         Run(0.2f);
         Console.WriteLine($"{Application.platform}, signed in: {GooglePlayConnection.State == GPConnectionState.STATE_CONNECTED || Social.localUser.authenticated}");
-        while (at.localScale.x > 0) {
-            Run(0.1f);
-        }
-        Console.Write($"Snail {Uimanager.instance.enmylength} turns at x {at.position.x:0.0}, ");
-        Run(2);
+        Run(5);
+        Console.Write($"Snail {Uimanager.instance.enmylength} walks to the end and back to x {at.position.x:0.0}, facing {at.localScale.x}, ");
         Uimanager.isplay = false;
-        Console.Write($"back to {at.position.x:0.0}, ");
         Run(1);
         Console.WriteLine($"out of play {at.position.x:0.0}");
         Uimanager.isplay = true;

@@ -32,8 +32,8 @@ public class Jobs {
         Program.Main(new[] { "Android" });
         Assert.Equal("""
             Android, signed in: True
-            Snail 1 turns at x 5.3, back to 3.3, out of play 3.3
-            Stomped: style 1; kicked off the ledge to 8.3, frog out: score 100
+            Snail 1 walks to the end and back to x 3.4, facing -1, out of play 3.4
+            Stomped: style 1; kicked off the ledge to 8.4, frog out: score 100
             Stopped, 6 s later style 0; Again: call False, then True
             Google Play leaderboard [best_score, 100]
 
