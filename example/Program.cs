@@ -67,7 +67,7 @@ public static class Program {
         snail.Die();
         Run(6);
         snail.Again();
-        Console.Write($"Stopped, 6 s later style {snail.CheckStyle()}; Again: call {snail.call}, ");
+        Console.Write($"Stopped, 6 s later style {snail.CheckStyle()}, shell {snail.amin.GetBool("issnail")}; Again: call {snail.call}, ");
         Run(0.1f);
         Console.WriteLine($"then {snail.call}");
         LeaderboardController.Instance.ShowLeaderboar();

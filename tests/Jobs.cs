@@ -34,7 +34,7 @@ public class Jobs {
             Android, signed in: True
             Snail 1 walks to the end and back to x 3.4, facing -1, out of play 3.4
             Stomped: style 1; kicked off the ledge to 8.4, frog out: score 100
-            Stopped, 6 s later style 0; Again: call False, then True
+            Stopped, 6 s later style 0, shell False; Again: call False, then True
             Google Play leaderboard [best_score, 100]
 
             """, output.ToString());
