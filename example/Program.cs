@@ -17,7 +17,6 @@ public static class Program {
         go.AddComponent<CircleCollider2D>();
         return go;
     }
-    // Tiles at x 0 to 5; the player at x -3, a snail at 2, a frog at 8.
     public static SnailEnamy BuildLevel() {
         GameObject managers = new GameObject();
         managers.AddComponent<Uimanager>();

@@ -19,6 +19,7 @@ public class SnailEnamy : MonoBehaviour {
     private float scale;
     private bool isdie;
     private bool check;
+    private IEnumerator delay;
     public Transform taget;
     public bool call;
     // Use this for initialization
@@ -82,7 +83,7 @@ public class SnailEnamy : MonoBehaviour {
             case StyleSnail.moving:
                 styleSnail = SnailEnamy.StyleSnail.idie;
                 amin.SetBool("issnail", true);
-                StartCoroutine(DelayShowSnail());
+                StartCoroutine(delay = DelayShowSnail());
                 break;
             case StyleSnail.idie:
                 // The kicked shell faces away from the player: a player on its left gives scale x
@@ -96,12 +97,12 @@ public class SnailEnamy : MonoBehaviour {
 
                 }
                 styleSnail = SnailEnamy.StyleSnail.muvingspeed;
-                StopCoroutine(DelayShowSnail());
+                StopCoroutine(delay);
                 break;
             case StyleSnail.muvingspeed:
                 styleSnail = SnailEnamy.StyleSnail.idie;
                 amin.SetBool("issnail", true);
-                StartCoroutine(DelayShowSnail());
+                StartCoroutine(delay = DelayShowSnail());
                 break;
             default:
                 break;
