@@ -41,7 +41,7 @@ public class Jobs {
     }
 
     [Fact]
-    public void S3_S4_AKickGoesAwayFromThePlayerAndKeepsTheShellSliding() {
+    public void AKickGoesAwayFromThePlayerAndKeepsTheShellSliding() {
         Program.Run(0.1f);
         PlayerMoving.instance.transform.position = new Vector3(20, 1, 0);
         snail.Die();
@@ -54,7 +54,7 @@ public class Jobs {
     }
 
     [Fact]
-    public void S5_L3_L4_ContactsTurnOrKnockOutAndThePointsReachTheBoard() {
+    public void ContactsTurnOrKnockOutAndThePointsReachTheBoard() {
         Program.Run(0.1f);
         Touch("Player");
         Touch("chong");
@@ -80,7 +80,7 @@ public class Jobs {
     }
 
     [Fact]
-    public void L1_SignedInOnAndroidTheStartSubmitsTheBestScore() {
+    public void SignedInOnAndroidTheStartSubmitsTheBestScore() {
         Application.platform = RuntimePlatform.Android;
         GooglePlayConnection.State = GPConnectionState.STATE_CONNECTED;
         PlayerPrefs.SetInt("MAX_SCORE", 250);
@@ -89,7 +89,7 @@ public class Jobs {
     }
 
     [Fact]
-    public void L2_ElsewhereAnAnswerSignsInAndReportsAndAFailureDoesNothing() {
+    public void ElsewhereAnAnswerSignsInAndReportsAndAFailureDoesNothing() {
         PlayerPrefs.SetInt("MAX_SCORE", 250);
         Program.Run(0.2f);
         Assert.Empty(Social.scores);
