@@ -88,8 +88,7 @@ public class SnailEnamy : MonoBehaviour {
             case StyleSnail.idie:
                 // The kicked shell faces away from the player: a player on its left gives scale x
                 // of 1.
-                float x = PlayerMoving.instance.gameObject.transform.position.x;
-                if (x < transform.position.x) {
+                if (PlayerMoving.instance.gameObject.transform.position.x < transform.position.x) {
                     transform.localScale = new Vector3(1, 1, 1);
                 }
                 else {
@@ -158,8 +157,7 @@ public class SnailEnamy : MonoBehaviour {
         if (other.gameObject.tag != "Player" && other.gameObject.tag != "mushroom" && other.gameObject.tag != "jellyfish" && other.gameObject.tag != "checkmv" && other.gameObject.tag != "sowanimation") {
             if (other.gameObject.tag == "frog" || other.gameObject.tag == "snail" || other.gameObject.tag == "saudo") {
                 if (styleSnail == StyleSnail.muvingspeed && isplayer) {
-                    GameObject go = Instantiate(killenamyefct, other.transform.position, Quaternion.identity) as GameObject;
-                    Destroy(go, 2);
+                    Destroy(Instantiate(killenamyefct, other.transform.position, Quaternion.identity), 2);
                     Uimanager.instance.nowenmylength++;
                     if (other.gameObject.tag == "saudo") {
                         other.gameObject.GetComponent<BugsEnamy>().enabled = false;                       
