@@ -17,7 +17,7 @@ public class SnailEnamy : MonoBehaviour {
     public Animator amin;
     private float chekstay;
     private float scale;
-    private bool isdie;
+    private bool isalive;
     private bool check;
     private IEnumerator delay;
     public Transform taget;
@@ -27,7 +27,7 @@ public class SnailEnamy : MonoBehaviour {
         call = true;
         styleSnail = StyleSnail.moving;
         chekstay = 0;
-        isdie = true;
+        isalive = true;
         ismuving = true;
         // Each snail adds itself to the enemy count once, at start.
         Uimanager.instance.enmylength++;
@@ -67,7 +67,7 @@ public class SnailEnamy : MonoBehaviour {
     }
     void Moving(float speedd) {
         transform.Translate(speedd * Time.deltaTime, 0, 0);
-        if (styleSnail != StyleSnail.muvingspeed && isdie) {
+        if (styleSnail != StyleSnail.muvingspeed && isalive) {
             // Casts from the snail to taget against the "title" layer. With no tile in between,
             // the edge is reached and the snail turns. A kicked shell skips this check, so it can
             // run off ledges.
@@ -139,7 +139,7 @@ public class SnailEnamy : MonoBehaviour {
     private void OnTriggerEnter2D(Collider2D other) {
         // A Component converts to bool, so this is true only when the other object has a
         // Rigidbody2D.
-        bool isplayer = other.gameObject.GetComponent<Rigidbody2D>();
+        bool hasbody = other.gameObject.GetComponent<Rigidbody2D>();
         if (other.gameObject.tag == "blockkillenamy") {
             Diee();
         }
@@ -156,7 +156,7 @@ public class SnailEnamy : MonoBehaviour {
         // Any tag outside this list reverses direction unless the knockout branch returns first.
         if (other.gameObject.tag != "Player" && other.gameObject.tag != "mushroom" && other.gameObject.tag != "jellyfish" && other.gameObject.tag != "checkmv" && other.gameObject.tag != "sowanimation") {
             if (other.gameObject.tag == "frog" || other.gameObject.tag == "snail" || other.gameObject.tag == "saudo") {
-                if (styleSnail == StyleSnail.muvingspeed && isplayer) {
+                if (styleSnail == StyleSnail.muvingspeed && hasbody) {
                     Destroy(Instantiate(killenamyefct, other.transform.position, Quaternion.identity), 2);
                     Uimanager.instance.nowenmylength++;
                     if (other.gameObject.tag == "saudo") {
